@@ -1,0 +1,115 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Threading;
+
+namespace UpdateServer
+{
+    public class About_to_install : WizardStep
+    {
+        private TextBox whatsNewB;
+        private Label label5;
+        private IContainer components = null;
+
+        public About_to_install()
+        {
+            InitializeComponent();
+            ChangeGoToNext(true);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        public override bool CanGoBack
+        {
+            get { return false; }
+        }
+
+        private void About_to_install_ParentChanged(object sender, EventArgs e)
+        {
+            if (whatsNewB.Text != "--") return;
+            whatsNewB.Text = "";
+            if (this.Parent == null) return;
+            ChangeGoToNext(false);
+
+            new Thread(() =>
+            {
+                string projectSummary = GitHubHelper.getProjectSumamry(InputArgs.DialogData["project root"]);
+                int currVers = Convert.ToInt16(InputArgs.DialogData["current version"]);
+                int lastVers = Convert.ToInt16(InputArgs.DialogData["latest version"]);
+                var uSummaries = new System.Collections.Generic.List<string>();
+                double size = 0;
+                for (int v = lastVers; v > currVers; v--)
+                {
+                    string uSummary = GitHubHelper.getUpdateSummary(InputArgs.DialogData["project root"], v);
+                    InputArgs.DialogData.Add("v" + v + " summary", uSummary);
+                    uSummaries.Add(uSummary);
+                    string sizeS = GitHubHelper.getParamFromSummary(uSummary, "Update Size", "--");
+                    sizeS = sizeS.Substring(0, sizeS.IndexOf("MB"));
+                    size += Convert.ToDouble(sizeS);
+
+                    this.Invoke(new Action(() =>
+                    {
+                        whatsNewB.Text += "Version " + v + "\r\n";
+                        whatsNewB.Text += "Published on: " + GitHubHelper.getParamFromSummary(uSummary, "Published on", "--") + "\r\n";
+                        whatsNewB.Text += "\r\nRelease Notes:\r\n" + GitHubHelper.getParamFromSummary(uSummary, "What's New", "--") + "\r\n";
+                        whatsNewB.Text += "\r\n------------------------------------\r\n\r\n";
+                    }));
+                }
+                InputArgs.DialogData.Add("installation size", size.ToString());
+                ChangeGoToNext(true);
+            }).Start();
+            
+        }
+
+        private void InitializeComponent()
+        {
+            this.whatsNewB = new TextBox();
+            this.label5 = new Label();
+            this.SuspendLayout();
+            // 
+            // whatsNewB
+            // 
+            this.whatsNewB.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.whatsNewB.BorderStyle = BorderStyle.None;
+            this.whatsNewB.Font = new Font("Microsoft Sans Serif", 9.75F);
+            this.whatsNewB.Location = new Point(137, 3);
+            this.whatsNewB.Multiline = true;
+            this.whatsNewB.Name = "whatsNewB";
+            this.whatsNewB.ReadOnly = true;
+            this.whatsNewB.ScrollBars = ScrollBars.Both;
+            this.whatsNewB.Size = new Size(362, 172);
+            this.whatsNewB.TabIndex = 22;
+            this.whatsNewB.Text = "--";
+            // 
+            // label5
+            // 
+            this.label5.AutoSize = true;
+            this.label5.Font = new Font("Microsoft Sans Serif", 9.75F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.label5.Location = new Point(7, 3);
+            this.label5.Name = "label5";
+            this.label5.Size = new Size(124, 16);
+            this.label5.TabIndex = 21;
+            this.label5.Text = "About the package:";
+            // 
+            // About_to_install
+            // 
+            this.AutoScaleDimensions = new SizeF(6F, 13F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.Controls.Add(this.whatsNewB);
+            this.Controls.Add(this.label5);
+            this.Name = "About_to_install";
+            this.Size = new Size(502, 178);
+            this.ParentChanged += new EventHandler(this.About_to_install_ParentChanged);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}

@@ -1,0 +1,67 @@
+/*
+ * Represents one file on disk for the updater, exposing its name, its size and an MD5 hash that is
+ * read from disk once and then kept.
+ */
+using System.Security.Cryptography;
+
+namespace UpdateServer
+{
+    public class FileItem : FSEntry
+    {
+        /// <summary>
+        /// -1 means the size has not been read yet; getSize fills it on the first call and returns
+        /// the kept value after that.
+        /// </summary>
+        private long _size_ = -1;
+        public FileItem(string file)
+        {
+            this.AbsolutePath = file;
+        }
+        public FileItem(string file, string forcedRelativePath)
+        {
+            this.AbsolutePath = file;
+            this.forcedRelativePath = forcedRelativePath;
+        }
+
+        public override string ToString()
+        {
+            return "File > " + Name + " " + MD5;
+        }
+        public override byte[] Hash
+        {
+            get
+            {
+                // Hashing reads the whole file, so the result is kept and later changes to the
+                // file are not reflected.
+                if (hash_ != null)
+                    return hash_;
+                else
+                {
+                    hash_ = GitHubHelper.ComputeFileHash(AbsolutePath);
+                    return hash_;
+                }
+            }
+        }
+
+        public override string Name
+        {
+            get
+            {
+                return System.IO.Path.GetFileName(AbsolutePath);
+            }
+
+            set
+            {
+                //rename the file
+                System.IO.File.Move(AbsolutePath, System.IO.Path.Combine(Parent.AbsolutePath, value));
+            }
+        }
+
+        public override long getSize()
+        {
+            if (_size_ == -1)
+                _size_ = new System.IO.FileInfo(AbsolutePath).Length;
+            return _size_;
+        }
+    }
+}

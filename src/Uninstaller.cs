@@ -1,0 +1,26 @@
+using Microsoft.Win32;
+using System.IO;
+
+namespace UpdateServer
+{
+    public class Uninstaller
+    {
+        public void Run(string AppID, string installationRoot, bool adminMode)
+        {
+            if (adminMode)
+            {
+                RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
+                RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (sk1 != null) sk1.DeleteSubKeyTree(@"Software\Classes\RENROTOR UpdateServer" + "\\", false);
+            }
+            else
+            {
+                RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default);
+                RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (sk1 != null) sk1.DeleteSubKeyTree(@"Software\RENROTOR UpdateServer" + "\\", false);
+            }
+
+            Directory.Delete(installationRoot, true);
+        }
+    }
+}
