@@ -6,7 +6,6 @@
  * Repair and Uninstall buttons each end by calling refreshAll, so the card shows the new state
  * afterwards.
  */
-using ZenvoVexUpdate;
 using System;
 using Microsoft.Win32;
 using System.Drawing;
@@ -200,7 +199,10 @@ namespace UpdateServer
                     {
                         // Invoke throws while the control has no window handle, for example before
                         // the timer has added it to the panel, and it also rethrows any exception
-                        // raised inside the delegate. Either case leads to another attempt.
+                        // raised inside the delegate. Either case leads to another attempt. Under
+                        // Mono, Invoke runs the delegate on this thread until the card's handle is
+                        // fully created, and controls made there never get their clicks, so it waits.
+                        if (!InvokeRequired) continue;
                         Invoke(new Action(() =>
                         {
                             // Repair and Uninstall are hidden here and shown again only when an

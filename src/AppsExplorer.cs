@@ -5,7 +5,6 @@
  * queued cards into the panel one per tick. A search rebuilds the panel from Apps, and the default
  * search key is applied again whenever a card reports its details.
  */
-using ZenvoVexUpdate;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -71,7 +70,7 @@ namespace UpdateServer
         {
             new Thread(() =>
             {
-                string url = @"https://raw.githubusercontent.com/cymeto/ZenvoVexUpdateServer/master/projects.txt";
+                string url = GitHubHelper.rawContentServer + @"/cymeto/ZenvoVexUpdateServer/master/projects.txt";
                 using (WebClient wc = new WebClient())
                 { 
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;

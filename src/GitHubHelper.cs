@@ -16,15 +16,20 @@ namespace UpdateServer
 {
     public static class GitHubHelper
     {
+        /// <summary>
+        /// The server that every download goes to, set in the program's App.config.
+        /// </summary>
+        internal static string rawContentServer = System.Configuration.ConfigurationManager.AppSettings["RawContentServer"];
+
         private static string getIconUri(string projectRoot, bool useCap=true)
         {
-            string appIconLink = "https://raw.githubusercontent.com" + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + (useCap?"/Icon.png":"/icon.png");
+            string appIconLink = rawContentServer + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + (useCap?"/Icon.png":"/icon.png");
             appIconLink = appIconLink.Replace("tree/master", "master");
             return appIconLink;
         }
         private static string getSummaryFileUri(string projectRoot, bool useCap=true)
         {
-            string summaryFileLink = "https://raw.githubusercontent.com" + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + (useCap ? "/Summary.txt" : "/summary");
+            string summaryFileLink = rawContentServer + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + (useCap ? "/Summary.txt" : "/summary");
             summaryFileLink = summaryFileLink.Replace("tree/master", "master");
             return summaryFileLink;
         }
@@ -73,7 +78,7 @@ namespace UpdateServer
                     folder = "Release";
                 else //update-2 (version 2) goes from release to version 1
                     folder = "Update%20" + (version - 1);
-                string updateScriptLink = "https://raw.githubusercontent.com" + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + "/ApplicationUpdates/" + folder + "/UpdateScript.txt";
+                string updateScriptLink = rawContentServer + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + "/ApplicationUpdates/" + folder + "/UpdateScript.txt";
                 updateScriptLink = updateScriptLink.Replace("tree/master", "master");
                 string summaryStr = "";
              
@@ -113,7 +118,7 @@ namespace UpdateServer
                 // gives ".z03" and part 12 gives ".z12".
                 if (zipPart > 0)
                     fExt = "z"+(zipPart<10?"0":"")+zipPart;
-                string updatePackageLink = "https://raw.githubusercontent.com" + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + "/ApplicationUpdates/" + folder + "/UpdatePackage."+ fExt;
+                string updatePackageLink = rawContentServer + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + "/ApplicationUpdates/" + folder + "/UpdatePackage."+ fExt;
                 updatePackageLink = updatePackageLink.Replace("tree/master", "master");
                 return updatePackageLink;
             }

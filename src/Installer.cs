@@ -108,7 +108,9 @@ namespace UpdateServer
             }
 
             // Only the first step is put in the panel here; the navigation handlers swap the
-            // others in later.
+            // others in later. The first step starts its download as it is added and reports back
+            // through Invoke, which needs the form's handle before the form is shown.
+            CreateHandle();
             wizardContainerP.Controls.Add(wizardSteps[0]);
             foreach (var step in wizardSteps)
             {

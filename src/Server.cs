@@ -282,8 +282,8 @@ namespace UpdateServer
                 if (InputArgs["user access"] == "multiple")
                 {
                     RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
-                    RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer\Classes" + "\\" + InputArgs["app id"], true);
-                    if (sk1 == null) sk1 = baseRegistryKey.CreateSubKey(@"Software\RENROTOR UpdateServer\Classes" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], true);
+                    if (sk1 == null) sk1 = baseRegistryKey.CreateSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
                     sk1.SetValue("Path", InputArgs["installation root"]);
                 }
                 else
