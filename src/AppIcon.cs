@@ -84,6 +84,7 @@ namespace UpdateServer
             if (appData == null)
             {
                 installB.Text = "Install";
+                installB.Enabled = true;
                 IsANewInstall = true;
             }
             else

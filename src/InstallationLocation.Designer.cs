@@ -66,6 +66,7 @@ namespace UpdateServer
             this.browseB.TabIndex = 17;
             this.browseB.Text = "Browse";
             this.browseB.UseVisualStyleBackColor = true;
+            this.browseB.Click += new System.EventHandler(this.browseB_Click);
             // 
             // sizeRequireL
             // 

@@ -43,7 +43,7 @@ namespace UpdateServer
                 InputArgs.DialogData.Add("installation root", installLoc);
             }
             else
-                ChangeGoToNext(true);
+                ChangeGoToNext(false);
         }
 
         private bool IsValidPath(string path)
@@ -81,6 +81,13 @@ namespace UpdateServer
         private void rootTB_TextChanged(object sender, EventArgs e)
         {
             checkCanGoNext();
+        }
+
+        private void browseB_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+            if (folderDialog.ShowDialog(this) == DialogResult.OK)
+                rootTB.Text = folderDialog.SelectedPath;
         }
     }
 }

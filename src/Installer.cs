@@ -166,6 +166,11 @@ namespace UpdateServer
             this.Close();
         }
 
+        private void exitB_Click(object sender, EventArgs e)
+        {
+            Close2();
+        }
+
         private void Installer_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (!canExit)

@@ -56,6 +56,7 @@ namespace UpdateServer
             exitB.TabIndex = 9;
             exitB.Text = "Exit";
             exitB.UseVisualStyleBackColor = true;
+            exitB.Click += exitB_Click;
             // 
             // label1
             // 

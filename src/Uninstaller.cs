@@ -11,13 +11,13 @@ namespace UpdateServer
             {
                 RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
                 RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (sk1 != null) sk1.DeleteSubKeyTree(@"Software\Classes\RENROTOR UpdateServer" + "\\", false);
+                if (sk1 != null) baseRegistryKey.DeleteSubKeyTree(@"Software\Classes\RENROTOR UpdateServer" + "\\" + AppID, false);
             }
             else
             {
                 RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default);
                 RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (sk1 != null) sk1.DeleteSubKeyTree(@"Software\RENROTOR UpdateServer" + "\\", false);
+                if (sk1 != null) baseRegistryKey.DeleteSubKeyTree(@"Software\RENROTOR UpdateServer" + "\\" + AppID, false);
             }
 
             Directory.Delete(installationRoot, true);
