@@ -50,7 +50,7 @@ namespace UpdateServer
         public UpdateCommand(bool delete, string relativePath, string hash)
         {
             Delete = delete;
-            RelativePath = relativePath.Replace('\\', '/');
+            RelativePath = relativePath;
             Hash = hash;
         }
 
