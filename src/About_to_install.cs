@@ -51,8 +51,8 @@ namespace UpdateServer
                     string uSummary = GitHubHelper.getUpdateSummary(InputArgs.DialogData["project root"], v);
                     InputArgs.DialogData.Add("v" + v + " summary", uSummary);
                     uSummaries.Add(uSummary);
-                    string sizeS = GitHubHelper.getParamFromSummary(uSummary, "Update Size", "--");
-                    sizeS = sizeS.Substring(0, sizeS.IndexOf("MB"));
+                    string sizeS = GitHubHelper.getParamFromSummary(uSummary, "Update Size", "0");
+                    if (sizeS.Contains("MB")) sizeS = sizeS.Substring(0, sizeS.IndexOf("MB"));
                     size += Convert.ToDouble(sizeS);
 
                     this.Invoke(new Action(() =>

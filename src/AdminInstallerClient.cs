@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -23,10 +24,17 @@ namespace UpdateServer
         private Label label5;
         private Label timeRemainingL;
         private IContainer components = null;
+        /// <summary>
+        /// A fresh secret for the server that this step starts; every command carries it.
+        /// </summary>
+        private readonly string serverToken;
 
         public AdminInstallerClient()
         {
             InitializeComponent();
+            byte[] secret = new byte[16];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create()) rng.GetBytes(secret);
+            serverToken = BitConverter.ToString(secret).Replace("-", "");
         }
 
         private void label5_Click(object sender, EventArgs e)
@@ -48,12 +56,13 @@ namespace UpdateServer
             }
             catch
             {
+                if (s != null) s.Close();
                 if (startServerIfNotResponding)
                 {
                     try
                     {
                         Process pr = new Process();
-                        pr.StartInfo = new ProcessStartInfo(Application.ExecutablePath, "mode server");
+                        pr.StartInfo = new ProcessStartInfo(Application.ExecutablePath, "mode server token " + serverToken);
                         if(InputArgs.DialogData["user access"] == "multiple") pr.StartInfo.Verb = "runas";
                         pr.StartInfo.UseShellExecute = true;
                         pr.Start();
@@ -61,11 +70,12 @@ namespace UpdateServer
                     catch { }
                 }
                 Thread.Sleep(500);
-                if (retries > 0) return ProcessCom(com, startServerIfNotResponding, retries - 1);
+                // The server is started once; the retries only wait for it to listen.
+                if (retries > 0) return ProcessCom(com, false, retries - 1);
                 return "";
             }
             NetworkStream ns = new NetworkStream(s);
-            s.Send(new UTF8Encoding().GetBytes(com));
+            s.Send(new UTF8Encoding().GetBytes(serverToken + " " + com));
             ns.ReadTimeout = 1000;
             var rx = new List<byte>();
             while (true)
@@ -111,7 +121,8 @@ namespace UpdateServer
                     string com = "begin ";
                     foreach (var key in InputArgs.DialogData.Keys)
                     {
-                        com += key + "<$=$>" + InputArgs.DialogData[key] + "<$,$>";
+                        // A ';' would end the command early, so it travels as <$sc$>.
+                        com += key + "<$=$>" + InputArgs.DialogData[key].Replace(";", "<$sc$>") + "<$,$>";
                     }
                     ProcessCom(com);
                     this.Invoke(new Action(() =>
@@ -151,12 +162,17 @@ namespace UpdateServer
                 }
                 else
                 {
-                    if(status == "ready")
+                    if(status == "Ready")
                     {
                         ProcessCom("end");
-                        MessageBox.Show("There was a problem processing this installation which cannot be solved. The process must abort now.");
-                        statusL.Text = "Installtion failed";
-                        ChangeGoToNext(true);
+                        this.Invoke(new Action(() =>
+                        {
+                            ((System.Windows.Forms.Timer)sender).Enabled = false;
+                            MessageBox.Show("There was a problem processing this installation which cannot be solved. The process must abort now.");
+                            statusL.Text = "Installtion failed";
+                            ChangeGoToNext(true);
+                        }));
+                        return;
                     }
                     string overAllProg = ProcessCom("overall prog");
                     string stepProg = ProcessCom("step prog");
@@ -166,9 +182,11 @@ namespace UpdateServer
                     {
                         if (statusL.Text == "")
                         {
+                            ((System.Windows.Forms.Timer)sender).Enabled = false;
                             MessageBox.Show("There was a problem processing this installation which cannot be solved. The process must abort now.");
                             statusL.Text = "Installtion failed";
                             ChangeGoToNext(true);
+                            return;
                         }
                         try
                         {

@@ -93,6 +93,7 @@ namespace UpdateServer
                 // The install folder comes from the key's Path value, and the installed version is
                 // read from its ApplicationUpdates\Summary.txt.
                 string path = appData.GetValue("Path").ToString();
+                appData.Close();
                 try
                 {
                     string key = GitHubHelper.getParamFromSummary(File.ReadAllText(Path.Combine(path, @"ApplicationUpdates\Summary.txt")), "Version", "--");
@@ -101,7 +102,10 @@ namespace UpdateServer
                     // For example, latestVersion 5 and curVersion 3 give "Update from v3 to v5",
                     // while 5 and 5 disable the button.
                     if (latestVersion > curVersion)
+                    {
                         installB.Text = "Update from v" + curVersion + " to v" + latestVersion;
+                        installB.Enabled = true;
+                    }
                     else
                     {
                         installB.Text = "Latest version installed";
@@ -148,9 +152,16 @@ namespace UpdateServer
                 if (InstalledByAdmin)
                     installerP.StartInfo.Verb = "runas";
                 installerP.StartInfo.UseShellExecute = true;
-                installerP.Start();
-                // Blocks the UI thread until the uninstall process ends.
-                installerP.WaitForExit();
+                try
+                {
+                    installerP.Start();
+                    // Blocks the UI thread until the uninstall process ends.
+                    installerP.WaitForExit();
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // A declined elevation prompt leaves the application installed.
+                }
             }
             refreshAll();
         }
@@ -200,9 +211,10 @@ namespace UpdateServer
                     {
                         // Invoke throws while the control has no window handle, for example before
                         // the timer has added it to the panel, and it also rethrows any exception
-                        // raised inside the delegate. Either case leads to another attempt. Under
-                        // Mono, Invoke runs the delegate on this thread until the card's handle is
-                        // fully created, and controls made there never get their clicks, so it waits.
+                        // raised inside the delegate. Only the first case leads to another attempt,
+                        // as the second would repeat. Under Mono, Invoke runs the delegate on this
+                        // thread until the card's handle is fully created, and controls made there
+                        // never get their clicks, so it waits.
                         if (!InvokeRequired) continue;
                         Invoke(new Action(() =>
                         {
@@ -224,7 +236,7 @@ namespace UpdateServer
                             Company = publisherL.Text;
                             About = aboutL.Text;
                             whatsNew = whatsNewB.Text;
-                            latestVersion = Convert.ToInt16(versionL.Text);
+                            latestVersion = Int32.TryParse(versionL.Text, out int published) ? published : -1;
                             UpdatedOn = lastUpdatedL.Text;
 
                             UpdateInstallButtonText();
@@ -235,7 +247,7 @@ namespace UpdateServer
                     }
                     catch
                     {
-                        continue;
+                        if (!IsHandleCreated) continue;
                     }
                     break;
                 }

@@ -61,8 +61,8 @@ namespace UpdateServer
             mouseDown = false;
         }
         /// <summary>
-        /// Filled by the loading thread and drained by the timer on the UI thread, while Apps keeps
-        /// every card for searching.
+        /// Filled by the loading thread through Invoke and drained by the timer, both on the UI
+        /// thread, while Apps keeps every card for searching.
         /// </summary>
         List<Control> appControlsInQue = new List<Control>();
         List<AppIcon> Apps = new List<AppIcon>();
@@ -74,14 +74,27 @@ namespace UpdateServer
                 using (WebClient wc = new WebClient())
                 { 
                     ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                    string projectListString = wc.DownloadString(url);
+                    string projectListString;
+                    try
+                    {
+                        projectListString = wc.DownloadString(url);
+                    }
+                    catch (WebException)
+                    {
+                        Invoke(new Action(() =>
+                        {
+                            statusPB.Visible = false;
+                            statusL.Text = "The apps library could not be downloaded.";
+                        }));
+                        return;
+                    }
 
                     // Splitting on both \r and \n with empty entries removed means CRLF line ends
                     // and blank lines produce no cards.
                     foreach (string projectRoot in projectListString.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         AppIcon i = new AppIcon(projectRoot);
-                        appControlsInQue.Add(i);
+                        Invoke(new Action(() => appControlsInQue.Add(i)));
                         // Each card's details arrive separately, so running the search again after
                         // each one lets later cards match too.
                         i.OnDetailsUpdated += (s2, e2) =>
@@ -95,7 +108,7 @@ namespace UpdateServer
                                 }
                             }));
                         };
-                        Apps.Add(i);
+                        Invoke(new Action(() => Apps.Add(i)));
                     }
                     // The search box appears only after every card has been created.
                     Invoke(new Action(() =>
@@ -120,6 +133,8 @@ namespace UpdateServer
                 appControlsInQue[0].Width = appContainerFLP.Width - 33;
                 appContainerFLP.Controls.Add(appControlsInQue[0]);
                 appControlsInQue.RemoveAt(0);
+                // A search in force filters the card just added as well.
+                if (searchTB.Text != "") searchTB_TextChanged(this, new EventArgs());
             }
         }
         /// <summary>

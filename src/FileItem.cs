@@ -52,8 +52,10 @@ namespace UpdateServer
 
             set
             {
-                //rename the file
-                System.IO.File.Move(AbsolutePath, System.IO.Path.Combine(Parent.AbsolutePath, value));
+                //rename the file, and keep this item on it
+                string renamed = System.IO.Path.Combine(Parent.AbsolutePath, value);
+                System.IO.File.Move(AbsolutePath, renamed);
+                AbsolutePath = renamed;
             }
         }
 

@@ -90,7 +90,8 @@ namespace UpdateServer
             }
             else if (Args["mode"] == "server")
             {
-                new UpdateServer.Server().Run();
+                // The install step that starts the server passes the token that its commands carry.
+                new UpdateServer.Server() { Token = Args["token"] }.Run();
             }
             else if (Args["mode"] == "creator")
             {

@@ -1,6 +1,7 @@
 using Ionic.Zip;
 using Microsoft.Win32;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,12 @@ namespace UpdateServer
 {
     public class Server
     {
+        /// <summary>
+        /// The secret that the client which started this server passes as "token"; only commands
+        /// that begin with it and a space are served.
+        /// </summary>
+        public string Token;
+
         public void Run()
         {
             Socket Server_Socket = new Socket(SocketType.Stream, ProtocolType.Tcp);
@@ -53,16 +60,19 @@ namespace UpdateServer
                             break;
                         }
                     }
-                    string sDataReceived = new UTF8Encoding().GetString(lstReceived.ToArray());
+                    string sDataReceived = new UTF8Encoding().GetString(lstReceived.ToArray()).TrimEnd(';');
                     string sResults = ProcessCom(sDataReceived);
                     try
                     {
                         Connection_Socket.Send(new UTF8Encoding().GetBytes(sResults));
-                        Connection_Socket.Close();
                     }
                     catch
                     {
                         MessageBox.Show("The update client isn't responding. The process will now abort, leaving any changes made to the system incomplete.");
+                    }
+                    finally
+                    {
+                        Connection_Socket.Close();
                     }
                 }, Server_Socket);
                 while (streamClientMre.WaitOne(30) == false)
@@ -82,6 +92,9 @@ namespace UpdateServer
         private bool CanExit = false;
         private string ProcessCom(string com)
         {
+            if (!com.StartsWith(Token + " ")) return "";
+            com = com.Substring(Token.Length + 1);
+
             if (com == "status") return Status;
 
             else if (com == "end")
@@ -102,7 +115,7 @@ namespace UpdateServer
                 foreach (string part in parts)
                 {
                     string[] part_sub = part.Split(new string[] { "<$=$>" }, StringSplitOptions.None);
-                    InputArgs.Add(part_sub[0], part_sub[1]);
+                    InputArgs.Add(part_sub[0], part_sub[1].Replace("<$sc$>", ";"));
                 }
 
                 Status = "Starting the installation...";
@@ -150,9 +163,9 @@ namespace UpdateServer
                     file.Add("existing hash", "unknown");
 
                     file.Add("zip size",
-                        GitHubHelper.getParamFromSummary(InputArgs["v" + version + " summary"], Path.GetExtension(file["target"]).Substring(1) + " size", "--"));
+                        GitHubHelper.getParamFromSummary(InputArgs["v" + version + " summary"], Path.GetExtension(file["target"]).Substring(1) + " size", "0"));
                     file["zip size"] = file["zip size"].Replace(" ", "");
-                    file["zip size"] = file["zip size"].Substring(0, file["zip size"].IndexOf("M"));
+                    if (file["zip size"].Contains("M")) file["zip size"] = file["zip size"].Substring(0, file["zip size"].IndexOf("M"));
                     file["zip size"] = ((long)(Convert.ToDouble(file["zip size"]) * 1024 * 1024)).ToString();
 
                     TotalBytes += Convert.ToInt32(file["zip size"]);
@@ -177,8 +190,9 @@ namespace UpdateServer
 
             System.Net.ServicePointManager.DefaultConnectionLimit = files.Count;
             List<ManualResetEvent> iStreams = new List<ManualResetEvent>();
-            Dictionary<WebClient, long> totalBytesDownloaded = new Dictionary<WebClient, long>();
+            ConcurrentDictionary<WebClient, long> totalBytesDownloaded = new ConcurrentDictionary<WebClient, long>();
             long totalBytesCopied = 0;
+            bool downloadFailed = false;
 
             foreach (Dictionary<string, string> file in files)
             {
@@ -193,9 +207,16 @@ namespace UpdateServer
 
                 wClient.DownloadDataCompleted += (sender, e) =>
                 {
+                    // A failed download has no result; the install stops once every download has ended.
+                    if (e.Error != null)
+                    {
+                        downloadFailed = true;
+                        mre.Set();
+                        return;
+                    }
                     {
                         if (totalBytesDownloaded[wClient] == 0) totalBytesDownloaded[wClient] = e.Result.LongLength;
-                        totalBytesCopied += e.Result.LongLength;
+                        Interlocked.Add(ref totalBytesCopied, e.Result.LongLength);
                         Directory.CreateDirectory(Path.GetDirectoryName(file["target"]));
                         File.WriteAllBytes(file["target"], e.Result);
                         mre.Set();
@@ -206,13 +227,13 @@ namespace UpdateServer
                     if (file["correct hash"].ToLower() == file["existing hash"].ToLower())
                     {
                         totalBytesDownloaded[wClient] = Convert.ToInt32(file["zip size"]);
-                        totalBytesCopied += Convert.ToInt32(file["zip size"]);
+                        Interlocked.Add(ref totalBytesCopied, Convert.ToInt32(file["zip size"]));
                         mre.Set();
                     }
                     else 
                     {
-                        wClient.DownloadDataAsync(new Uri(file["source"]));
                         totalBytesDownloaded[wClient] = 0; 
+                        wClient.DownloadDataAsync(new Uri(file["source"]));
                     }
                 }
             }
@@ -238,6 +259,12 @@ namespace UpdateServer
                     }
                     catch { }
                 }
+
+            if (downloadFailed)
+            {
+                Status = "failed";
+                return;
+            }
 
             Status = "Extracting files";
             for (int i = 0; i < Updates.Count; i++)
@@ -285,6 +312,7 @@ namespace UpdateServer
                     RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], true);
                     if (sk1 == null) sk1 = baseRegistryKey.CreateSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
                     sk1.SetValue("Path", InputArgs["installation root"]);
+                    sk1.Close();
                 }
                 else
                 {
@@ -292,6 +320,7 @@ namespace UpdateServer
                     RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], true);
                     if (sk1 == null) sk1 = baseRegistryKey.CreateSubKey(@"Software\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
                     sk1.SetValue("Path", InputArgs["installation root"]);
+                    sk1.Close();
                 }
             }
 

@@ -70,14 +70,7 @@ namespace UpdateServer.Tests
             File.WriteAllText(Path.Combine(app, "a.txt"), "one");
             bool told = false;
             Timer dismiss = new Timer { Interval = 100 };
-            dismiss.Tick += (s, e) =>
-            {
-                foreach (Form message in Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    told = true;
-                    message.Close();
-                }
-            };
+            dismiss.Tick += (s, e) => told |= Ui.DismissMessages() > 0;
             dismiss.Start();
 
             Create("", "tool.id", "First");

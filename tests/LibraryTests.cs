@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -62,6 +63,42 @@ namespace UpdateServer.Tests
                 });
             }
             library.Hide();
+        }
+
+        [Fact]
+        public void ASearchTypedWhileCardsAreQueuedFiltersThemToo()
+        {
+            AppsExplorer library = Library("");
+            TextBox search = Ui.Find<TextBox>(library, "searchTB");
+            Ui.WaitFor(() => search.Visible);
+
+            search.Text = "notes";
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Ui.WaitFor(() =>
+            {
+                Assert.DoesNotContain("Sample Clock", Shown(library));
+                return watch.Elapsed.TotalSeconds > 2;
+            });
+            library.Hide();
+        }
+
+        [Fact]
+        public void AProjectListThatCannotBeDownloadedIsReported()
+        {
+            string list = Path.Combine(StandIn.Root, "cymeto", "ZenvoVexUpdateServer", "master", "projects.txt");
+            File.Move(list, list + ".away");
+            try
+            {
+                AppsExplorer library = Library("");
+                Label status = Ui.Find<Label>(library, "statusL");
+                Ui.WaitFor(() => status.Text == "The apps library could not be downloaded.");
+                Assert.False(Ui.Find<TextBox>(library, "searchTB").Visible);
+                library.Hide();
+            }
+            finally
+            {
+                File.Move(list + ".away", list);
+            }
         }
     }
 }

@@ -87,6 +87,55 @@ namespace UpdateServer.Tests
         }
 
         [Fact]
+        public void InstallStepFailsOnceWhenTheServerStaysReadyOrFallsSilent()
+        {
+            foreach (string[] replies in new[] { new[] { "Ready" }, new[] { "Ready", "" } })
+            {
+                var listener = Ui.FakeServer(replies);
+                var args = new WizardArgs();
+                args.DialogData["user access"] = "single";
+                var step = new AdminInstallerClient { InputArgs = args };
+                int told = 0;
+                Timer dismiss = new Timer { Interval = 100 };
+                dismiss.Tick += (s, e) => told += Ui.DismissMessages();
+                dismiss.Start();
+                Form host = new Form();
+                host.Show();
+                host.Controls.Add(step);
+
+                Ui.WaitFor(() => Ui.Find<Label>(step, "statusL").Text == "Installtion failed" && step.CanForward);
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                Ui.WaitFor(() => watch.Elapsed.TotalSeconds > 1);
+
+                dismiss.Stop();
+                listener.Stop();
+                Assert.Equal(1, told);
+                Assert.Equal("Installtion failed", Ui.Find<Label>(step, "statusL").Text);
+            }
+        }
+
+        [Fact]
+        public void ACardAndItsWizardCopeWithoutAVersionOrASize()
+        {
+            // A project published by hand: no version in its summary, no size in its update script.
+            string project = Path.Combine(StandIn.Root, "sampleowner", "Unversioned", "master");
+            Directory.CreateDirectory(Path.Combine(project, "ApplicationUpdates", "Release"));
+            File.Copy(Path.Combine(StandIn.Root, "sampleowner", "SampleClock", "master", "Icon.png"), Path.Combine(project, "Icon.png"));
+            File.WriteAllText(Path.Combine(project, "Summary.txt"), "Application Title = Unversioned\r\nApp ID = sample.unversioned\r\n");
+            File.WriteAllText(Path.Combine(project, "ApplicationUpdates", "Release", "UpdateScript.txt"), "Version = 1\r\nZip Parts = 1\r\n");
+
+            AppIcon card = Ui.Card("Unversioned");
+            Assert.Equal(-1, card.latestVersion);
+            Assert.Equal("Install", Ui.Find<Button>(card, "installB").Text);
+
+            card.latestVersion = 1;
+            Installer installer = new Installer(card);
+            installer.Show();
+            Ui.WaitFor(() => Ui.Find<Button>(installer, "nextB").Enabled);
+            Ui.Find<Button>(installer, "exitB").PerformClick();
+        }
+
+        [Fact]
         public void LocationNeedsADriveAndAValidPath()
         {
             var args = new WizardArgs();
