@@ -17,7 +17,7 @@ namespace UpdateServer
         /// The main entry point for the application.
         /// </summary>
         [STAThread]
-        static void Main(string[] _args_)
+        static void Main(string[] args)
         {
             // TLS 1.2 is set before any mode starts, so all later web requests in the process use
             // it.
@@ -26,9 +26,9 @@ namespace UpdateServer
             Dictionary<string, string> Args = new Dictionary<string, string>();
             // Arguments must alternate between key and value, e.g. "mode server"; an odd count or
             // a repeated key throws before any mode starts.
-            for (int i = 0; i < _args_.Length; i += 2)
+            for (int i = 0; i < args.Length; i += 2)
             {
-                Args.Add(_args_[i], _args_[i + 1]);
+                Args.Add(args[i], args[i + 1]);
             }
 
             if (!Args.ContainsKey("mode"))
@@ -74,17 +74,17 @@ namespace UpdateServer
             // A mode that matches none of these branches runs nothing, and the process exits.
             if (Args["mode"] == "installer")
             {
-                string projRoot = "";
+                string searchKey = "";
                 // A search key can be missing when "mode" was passed explicitly; the explorer then
                 // gets an empty string.
                 if (Args.ContainsKey("searchkey"))
                 {
-                    projRoot = Args["searchkey"];
+                    searchKey = Args["searchkey"];
                 }
 
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
-                var AppsExplorer = new UpdateServer.AppsExplorer(projRoot);
+                var AppsExplorer = new UpdateServer.AppsExplorer(searchKey);
                 AppsExplorer.StartPosition = FormStartPosition.CenterScreen;
                 Application.Run(AppsExplorer);
             }
@@ -95,12 +95,12 @@ namespace UpdateServer
             }
             else if (Args["mode"] == "creator")
             {
-                string _projectroot_ = "";
-                if (Args.ContainsKey("projectroot")) _projectroot_ = Args["projectroot"];
+                string projectRoot = "";
+                if (Args.ContainsKey("projectroot")) projectRoot = Args["projectroot"];
 
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
-                var UpdateCreator = new UpdateServer.UpdateCreator(_projectroot_);
+                var UpdateCreator = new UpdateServer.UpdateCreator(projectRoot);
                 UpdateCreator.StartPosition = FormStartPosition.CenterScreen;
                 Application.Run(UpdateCreator);
             }
@@ -112,11 +112,11 @@ namespace UpdateServer
                 try
                 {
                     string appid = Args["appid"];
-                    string isntallationroot = Args["isntallationroot"];
+                    string installationRoot = Args["isntallationroot"];
 
                     string adminmode = Args["adminmode"];
 
-                    new Uninstaller().Run(appid, isntallationroot, adminmode == "true");
+                    new Uninstaller().Run(appid, installationRoot, adminmode == "true");
                 }
                 catch (Exception e)
                 {
