@@ -41,7 +41,7 @@ namespace UpdateServer
 
             new Thread(() =>
             {
-                string projectSummary = GitHubHelper.getProjectSumamry(InputArgs.DialogData["project root"]);
+                string projectSummary = GitHubHelper.getProjectSummary(InputArgs.DialogData["project root"]);
                 int currVers = Convert.ToInt16(InputArgs.DialogData["current version"]);
                 int lastVers = Convert.ToInt16(InputArgs.DialogData["latest version"]);
                 var uSummaries = new System.Collections.Generic.List<string>();

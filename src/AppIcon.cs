@@ -202,7 +202,7 @@ namespace UpdateServer
             {
                 // This sets the process-wide protocol before any download.
                 System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-                string summary = GitHubHelper.getProjectSumamry(projectRoot);
+                string summary = GitHubHelper.getProjectSummary(projectRoot);
                 // The summary is fetched once, while the icon is fetched again on every attempt.
                 while (true)
                 {

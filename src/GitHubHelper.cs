@@ -45,25 +45,25 @@ namespace UpdateServer
         {
             param = param.Replace(" ", "").ToLower();
             var list = summary.Split(new char[]{ '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
-            string author = list.Find(l => l.ToString().Replace(" ", "").ToLower().StartsWith(param));
-            if (author != null)
-                return author.Split(new char[] { '=' }, 2)[1].Trim().Replace("<$lb$>", "\r\n");
+            string line = list.Find(l => l.Replace(" ", "").ToLower().StartsWith(param));
+            if (line != null)
+                return line.Split(new char[] { '=' }, 2)[1].Trim().Replace("<$lb$>", "\r\n");
             return defaultV;
         }
 
-        internal static string getProjectSumamry(string projectRoot)
+        internal static string getProjectSummary(string projectRoot)
         { 
             using (WebClient wc = new WebClient())
             {
-                string emetadataStr="";
+                string summaryStr="";
                 try{
-                    emetadataStr = wc.DownloadString(getSummaryFileUri(projectRoot, true));}
+                    summaryStr = wc.DownloadString(getSummaryFileUri(projectRoot, true));}
                 catch
                 {
                     // A failure of this second download is not caught and reaches the caller.
-                    emetadataStr = wc.DownloadString(getSummaryFileUri(projectRoot, false));
+                    summaryStr = wc.DownloadString(getSummaryFileUri(projectRoot, false));
                 }
-                return emetadataStr;
+                return summaryStr;
             }
         }
         
@@ -80,18 +80,15 @@ namespace UpdateServer
                     folder = "Update%20" + (version - 1);
                 string updateScriptLink = rawContentServer + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + "/ApplicationUpdates/" + folder + "/UpdateScript.txt";
                 updateScriptLink = updateScriptLink.Replace("tree/master", "master");
-                string summaryStr = "";
-             
-                    summaryStr = wc.DownloadString(updateScriptLink);
-                return summaryStr;
+                return wc.DownloadString(updateScriptLink);
             }
         }
 
         public static string ComputeFileHashString(string fileName)
         {
-            byte[] d5 = ComputeFileHash(fileName);
+            byte[] hash = ComputeFileHash(fileName);
             // Turns the 16-byte MD5 into 32 lowercase hex characters with no dashes.
-            return BitConverter.ToString(d5).Replace("-", "").ToLowerInvariant();
+            return BitConverter.ToString(hash).Replace("-", "").ToLowerInvariant();
         }
         public static byte [] ComputeFileHash(string fileName)
         {
@@ -99,29 +96,25 @@ namespace UpdateServer
             {
                 using (var stream = File.OpenRead(fileName))
                 {
-                    byte[] hash = md5.ComputeHash(stream);
-                    return hash;
+                    return md5.ComputeHash(stream);
                 }
             }
         }
         internal static string getUpdatePackageUri(string projectRoot, int version, int zipPart)
         {
-            using (WebClient wc = new WebClient())
-            {
-                string folder = "";
-                if (version <= 1)
-                    folder = "Release";
-                else //update-2 (version 2) goes from release to version 1
-                    folder = "Update%20" + (version - 1);
-                string fExt = "zip";
-                // Part 0 is the .zip file, and other parts get two-digit extensions, so part 3
-                // gives ".z03" and part 12 gives ".z12".
-                if (zipPart > 0)
-                    fExt = "z"+(zipPart<10?"0":"")+zipPart;
-                string updatePackageLink = rawContentServer + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + "/ApplicationUpdates/" + folder + "/UpdatePackage."+ fExt;
-                updatePackageLink = updatePackageLink.Replace("tree/master", "master");
-                return updatePackageLink;
-            }
+            string folder = "";
+            if (version <= 1)
+                folder = "Release";
+            else //update-2 (version 2) goes from release to version 1
+                folder = "Update%20" + (version - 1);
+            string fExt = "zip";
+            // Part 0 is the .zip file, and other parts get two-digit extensions, so part 3
+            // gives ".z03" and part 12 gives ".z12".
+            if (zipPart > 0)
+                fExt = "z"+(zipPart<10?"0":"")+zipPart;
+            string updatePackageLink = rawContentServer + projectRoot.Substring(projectRoot.IndexOf("github.com") + 10) + "/ApplicationUpdates/" + folder + "/UpdatePackage."+ fExt;
+            updatePackageLink = updatePackageLink.Replace("tree/master", "master");
+            return updatePackageLink;
         }
 
         internal static System.Drawing.Image getIcon(string projectRoot)
