@@ -24,8 +24,7 @@ namespace UpdateServer
 
         public void Run()
         {
-            Socket Server_Socket = new Socket(SocketType.Stream, ProtocolType.Tcp);
-            Server_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            Socket Server_Socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             Server_Socket.Bind(new IPEndPoint(IPAddress.Loopback, 5095));
             ManualResetEvent streamClientMre = new ManualResetEvent(false);
             Server_Socket.Listen(100);
@@ -48,7 +47,7 @@ namespace UpdateServer
                             if (iCurrentByte >= 0)
                             {
                                 lstReceived.Add((byte)iCurrentByte);
-                                if (iCurrentByte == 59)
+                                if (iCurrentByte == ';')
                                 {
                                     break;
                                 }
@@ -189,7 +188,7 @@ namespace UpdateServer
 
 
             System.Net.ServicePointManager.DefaultConnectionLimit = files.Count;
-            List<ManualResetEvent> iStreams = new List<ManualResetEvent>();
+            List<ManualResetEvent> downloadsDone = new List<ManualResetEvent>();
             ConcurrentDictionary<WebClient, long> totalBytesDownloaded = new ConcurrentDictionary<WebClient, long>();
             long totalBytesCopied = 0;
             bool downloadFailed = false;
@@ -198,7 +197,7 @@ namespace UpdateServer
             {
                 WebClient wClient = new WebClient();
                 ManualResetEvent mre = new ManualResetEvent(false);
-                iStreams.Add(mre);
+                downloadsDone.Add(mre);
                 
                 wClient.DownloadProgressChanged += (sender, e) =>
                 {
@@ -240,7 +239,7 @@ namespace UpdateServer
 
             Status = "Downloading packages";
 
-            foreach (ManualResetEvent mre in iStreams)
+            foreach (ManualResetEvent mre in downloadsDone)
                 while (mre.WaitOne(30) == false)
                 {
                     long dlbytecount = 0;
@@ -294,8 +293,8 @@ namespace UpdateServer
                 {
                     UpdateCommand Comm = Script.Commands[j];
                     Comm.ExecuteUpdate(Path.GetDirectoryName(Update["target"]), InputArgs["installation root"]);
-                    OverAllProg = Math.Round(82.5 + ((i + (double)j / (double)Script.Commands.Count) / Updates.Count * 17.5), 0).ToString();
-                    StepProg = Math.Round((double)j / (double)Script.Commands.Count * 100, 0).ToString();
+                    OverAllProg = Math.Round(82.5 + ((i + (double)j / Script.Commands.Count) / Updates.Count * 17.5), 0).ToString();
+                    StepProg = Math.Round((double)j / Script.Commands.Count * 100, 0).ToString();
                 }
 
                 string TargetSummaryPath = Path.Combine(InputArgs["installation root"], "ApplicationUpdates\\Summary.txt");
@@ -309,18 +308,18 @@ namespace UpdateServer
                 if (InputArgs["user access"] == "multiple")
                 {
                     RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
-                    RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], true);
-                    if (sk1 == null) sk1 = baseRegistryKey.CreateSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
-                    sk1.SetValue("Path", InputArgs["installation root"]);
-                    sk1.Close();
+                    RegistryKey appKey = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], true);
+                    if (appKey == null) appKey = baseRegistryKey.CreateSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    appKey.SetValue("Path", InputArgs["installation root"]);
+                    appKey.Close();
                 }
                 else
                 {
                     RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default);
-                    RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], true);
-                    if (sk1 == null) sk1 = baseRegistryKey.CreateSubKey(@"Software\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
-                    sk1.SetValue("Path", InputArgs["installation root"]);
-                    sk1.Close();
+                    RegistryKey appKey = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], true);
+                    if (appKey == null) appKey = baseRegistryKey.CreateSubKey(@"Software\RENROTOR UpdateServer" + "\\" + InputArgs["app id"], RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    appKey.SetValue("Path", InputArgs["installation root"]);
+                    appKey.Close();
                 }
             }
 

@@ -10,14 +10,14 @@ namespace UpdateServer
             if (adminMode)
             {
                 RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
-                RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (sk1 != null) baseRegistryKey.DeleteSubKeyTree(@"Software\Classes\RENROTOR UpdateServer" + "\\" + AppID, false);
+                RegistryKey appKey = baseRegistryKey.OpenSubKey(@"Software\Classes\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (appKey != null) baseRegistryKey.DeleteSubKeyTree(@"Software\Classes\RENROTOR UpdateServer" + "\\" + AppID, false);
             }
             else
             {
                 RegistryKey baseRegistryKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Default);
-                RegistryKey sk1 = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                if (sk1 != null) baseRegistryKey.DeleteSubKeyTree(@"Software\RENROTOR UpdateServer" + "\\" + AppID, false);
+                RegistryKey appKey = baseRegistryKey.OpenSubKey(@"Software\RENROTOR UpdateServer" + "\\" + AppID, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                if (appKey != null) baseRegistryKey.DeleteSubKeyTree(@"Software\RENROTOR UpdateServer" + "\\" + AppID, false);
             }
 
             Directory.Delete(installationRoot, true);
