@@ -52,7 +52,7 @@ namespace UpdateServer
             try
             {
                 s = new Socket(SocketType.Stream, ProtocolType.Tcp);
-                s.Connect(new IPEndPoint(new IPAddress(new byte[] { 127, 0, 0, 1 }), 5095));
+                s.Connect(new IPEndPoint(IPAddress.Loopback, 5095));
             }
             catch
             {
@@ -86,7 +86,7 @@ namespace UpdateServer
                     if (x >= 0)
                     {
                         rx.Add((byte)x);
-                        if((byte)x == 59)
+                        if(x == ';')
                         {
                             break;
                         }
@@ -190,7 +190,7 @@ namespace UpdateServer
                         }
                         try
                         {
-                            overallProgPB.Value = (int)Convert.ToInt16(overAllProg);
+                            overallProgPB.Value = Convert.ToInt16(overAllProg);
                             overallProgPB.Style = ProgressBarStyle.Blocks;
                         }
                         catch
@@ -199,7 +199,7 @@ namespace UpdateServer
                         }
                         try
                         {
-                            stepProgPB.Value = (int)Convert.ToInt16(stepProg);
+                            stepProgPB.Value = Convert.ToInt16(stepProg);
                             stepProgPB.Style = ProgressBarStyle.Blocks;
                         }
                         catch
