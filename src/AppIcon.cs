@@ -96,8 +96,8 @@ namespace UpdateServer
                 appData.Close();
                 try
                 {
-                    string key = GitHubHelper.getParamFromSummary(File.ReadAllText(Path.Combine(path, @"ApplicationUpdates\Summary.txt")), "Version", "--");
-                    curVersion = Int32.Parse(key);
+                    string version = GitHubHelper.getParamFromSummary(File.ReadAllText(Path.Combine(path, @"ApplicationUpdates\Summary.txt")), "Version", "--");
+                    curVersion = Int32.Parse(version);
                     updateRoot = path;
                     // For example, latestVersion 5 and curVersion 3 give "Update from v3 to v5",
                     // while 5 and 5 disable the button.
@@ -143,20 +143,20 @@ namespace UpdateServer
             // The dialog defaults to No, and refreshAll runs whatever the answer.
             if (MessageBox.Show(this, "You are about to uninstall " + Title + " completely from your computer. Any user file created in the installation directory will also be DELETED in this process. \r\n\r\n Do you want to continue?", "Uninstalling " + Title, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
-                Process installerP = new Process();
+                Process uninstallerP = new Process();
                 // This executable is started again with name/value argument pairs, and the quoted
                 // values keep spaces in paths intact.
-                installerP.StartInfo = new ProcessStartInfo(Application.ExecutablePath, "mode uninstall appid " + QuoteArgument(AppID) + " adminmode " + (InstalledByAdmin ? "true" : "false") + " isntallationroot " + QuoteArgument(updateRoot));
+                uninstallerP.StartInfo = new ProcessStartInfo(Application.ExecutablePath, "mode uninstall appid " + QuoteArgument(AppID) + " adminmode " + (InstalledByAdmin ? "true" : "false") + " isntallationroot " + QuoteArgument(updateRoot));
                 // The runas verb requests elevation, which needs an all-users install to be
                 // removed, and it only applies when UseShellExecute is true.
                 if (InstalledByAdmin)
-                    installerP.StartInfo.Verb = "runas";
-                installerP.StartInfo.UseShellExecute = true;
+                    uninstallerP.StartInfo.Verb = "runas";
+                uninstallerP.StartInfo.UseShellExecute = true;
                 try
                 {
-                    installerP.Start();
+                    uninstallerP.Start();
                     // Blocks the UI thread until the uninstall process ends.
-                    installerP.WaitForExit();
+                    uninstallerP.WaitForExit();
                 }
                 catch (System.ComponentModel.Win32Exception)
                 {

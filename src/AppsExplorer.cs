@@ -1,7 +1,7 @@
 /*
  * A borderless window that lists every catalogued project and filters the list by a search box. On
  * load, a worker thread downloads the list of project roots and creates an AppIcon for each one.
- * It keeps each card in Apps and queues it in appControlsInQue, and a UI timer then moves the
+ * It keeps each card in Apps and queues it in appControlsInQueue, and a UI timer then moves the
  * queued cards into the panel one per tick. A search rebuilds the panel from Apps, and the default
  * search key is applied again whenever a card reports its details.
  */
@@ -64,7 +64,7 @@ namespace UpdateServer
         /// Filled by the loading thread through Invoke and drained by the timer, both on the UI
         /// thread, while Apps keeps every card for searching.
         /// </summary>
-        List<Control> appControlsInQue = new List<Control>();
+        List<Control> appControlsInQueue = new List<Control>();
         List<AppIcon> Apps = new List<AppIcon>();
         private void AppsExplorer_Load(object sender, EventArgs e)
         {
@@ -94,7 +94,7 @@ namespace UpdateServer
                     foreach (string projectRoot in projectListString.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
                     {
                         AppIcon i = new AppIcon(projectRoot);
-                        Invoke(new Action(() => appControlsInQue.Add(i)));
+                        Invoke(new Action(() => appControlsInQueue.Add(i)));
                         // Each card's details arrive separately, so running the search again after
                         // each one lets later cards match too.
                         i.OnDetailsUpdated += (s2, e2) =>
@@ -128,11 +128,11 @@ namespace UpdateServer
         /// </summary>
         private void iconAdderT_Tick(object sender, EventArgs e)
         {
-            if(appControlsInQue.Count > 0)
+            if(appControlsInQueue.Count > 0)
             {
-                appControlsInQue[0].Width = appContainerFLP.Width - 33;
-                appContainerFLP.Controls.Add(appControlsInQue[0]);
-                appControlsInQue.RemoveAt(0);
+                appControlsInQueue[0].Width = appContainerFLP.Width - 33;
+                appContainerFLP.Controls.Add(appControlsInQueue[0]);
+                appControlsInQueue.RemoveAt(0);
                 // A search in force filters the card just added as well.
                 if (searchTB.Text != "") searchTB_TextChanged(this, new EventArgs());
             }
