@@ -4,7 +4,7 @@
  * WizardArgs from the AppIcon, picks the step sequence (two steps for an update, four for a new
  * install) and shows the first step. Next and Back then swap which step is on screen, keeping
  * currentStep, nextStep and previousStep as neighbours in wizardSteps. The window can be dragged
- * with the mouse, and it closes only through Close2.
+ * with the mouse, and it closes only through CloseWizard.
  */
 using System;
 using System.Collections.Generic;
@@ -34,7 +34,7 @@ namespace UpdateServer
         AdminInstallerClient adminInstallerStep;
 
         /// <summary>
-        /// FormClosing cancels every close while this is false, and only Close2 sets it.
+        /// FormClosing cancels every close while this is false, and only CloseWizard sets it.
         /// </summary>
         bool canExit = false;
 
@@ -160,7 +160,7 @@ namespace UpdateServer
         /// <summary>
         /// canExit must be set before Close, or FormClosing would cancel the close.
         /// </summary>
-        private void Close2()
+        private void CloseWizard()
         {
             canExit = true;
             this.Close();
@@ -168,7 +168,7 @@ namespace UpdateServer
 
         private void exitB_Click(object sender, EventArgs e)
         {
-            Close2();
+            CloseWizard();
         }
 
         private void Installer_FormClosing(object sender, FormClosingEventArgs e)
@@ -185,19 +185,16 @@ namespace UpdateServer
             // instead of moving on.
             if(nextB.Text == "Finish")
             {
-                Close2();
+                CloseWizard();
                 return;
             }
 
-            WizardStep tempStep;
-
-            tempStep = nextStep;
             wizardContainerP.Controls.Clear();
-            wizardContainerP.Controls.Add(tempStep);
+            wizardContainerP.Controls.Add(nextStep);
 
             // Button states come from the step now shown, not from the one being left.
-            previousB.Enabled = tempStep.CanGoBack;
-            nextB.Enabled = tempStep.CanForward;
+            previousB.Enabled = nextStep.CanGoBack;
+            nextB.Enabled = nextStep.CanForward;
 
             previousStep = currentStep;
             currentStep = nextStep;
@@ -216,14 +213,11 @@ namespace UpdateServer
             // Going back always leaves the last step, so a "Finish" label is reset.
             nextB.Text = "Next";
 
-            WizardStep tempStep;
-
-            tempStep = previousStep;
             wizardContainerP.Controls.Clear();
-            wizardContainerP.Controls.Add(tempStep);
+            wizardContainerP.Controls.Add(previousStep);
 
-            previousB.Enabled = tempStep.CanGoBack;
-            nextB.Enabled = tempStep.CanForward;
+            previousB.Enabled = previousStep.CanGoBack;
+            nextB.Enabled = previousStep.CanForward;
 
             nextStep = currentStep;
             currentStep = previousStep;
