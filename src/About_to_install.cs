@@ -44,13 +44,11 @@ namespace UpdateServer
                 string projectSummary = GitHubHelper.getProjectSummary(InputArgs.DialogData["project root"]);
                 int currVers = Convert.ToInt16(InputArgs.DialogData["current version"]);
                 int lastVers = Convert.ToInt16(InputArgs.DialogData["latest version"]);
-                var uSummaries = new System.Collections.Generic.List<string>();
                 double size = 0;
                 for (int v = lastVers; v > currVers; v--)
                 {
                     string uSummary = GitHubHelper.getUpdateSummary(InputArgs.DialogData["project root"], v);
                     InputArgs.DialogData.Add("v" + v + " summary", uSummary);
-                    uSummaries.Add(uSummary);
                     string sizeS = GitHubHelper.getParamFromSummary(uSummary, "Update Size", "0");
                     if (sizeS.Contains("MB")) sizeS = sizeS.Substring(0, sizeS.IndexOf("MB"));
                     size += Convert.ToDouble(sizeS);

@@ -12,7 +12,7 @@ namespace UpdateServer
         /// -1 means the size has not been read yet; getSize fills it on the first call and returns
         /// the kept value after that.
         /// </summary>
-        private long _size_ = -1;
+        private long size_ = -1;
         public FileItem(string file)
         {
             this.AbsolutePath = file;
@@ -61,9 +61,9 @@ namespace UpdateServer
 
         public override long getSize()
         {
-            if (_size_ == -1)
-                _size_ = new System.IO.FileInfo(AbsolutePath).Length;
-            return _size_;
+            if (size_ == -1)
+                size_ = new System.IO.FileInfo(AbsolutePath).Length;
+            return size_;
         }
     }
 }
