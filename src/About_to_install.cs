@@ -8,7 +8,7 @@ namespace UpdateServer
 {
     public class About_to_install : WizardStep
     {
-        private TextBox whatsNewB;
+        private TextBox whatsNewTB;
         private Label label5;
         private IContainer components = null;
 
@@ -34,8 +34,8 @@ namespace UpdateServer
 
         private void About_to_install_ParentChanged(object sender, EventArgs e)
         {
-            if (whatsNewB.Text != "--") return;
-            whatsNewB.Text = "";
+            if (whatsNewTB.Text != "--") return;
+            whatsNewTB.Text = "";
             if (this.Parent == null) return;
             ChangeGoToNext(false);
 
@@ -55,10 +55,10 @@ namespace UpdateServer
 
                     this.Invoke(new Action(() =>
                     {
-                        whatsNewB.Text += "Version " + v + "\r\n";
-                        whatsNewB.Text += "Published on: " + GitHubHelper.getParamFromSummary(uSummary, "Published on", "--") + "\r\n";
-                        whatsNewB.Text += "\r\nRelease Notes:\r\n" + GitHubHelper.getParamFromSummary(uSummary, "What's New", "--") + "\r\n";
-                        whatsNewB.Text += "\r\n------------------------------------\r\n\r\n";
+                        whatsNewTB.Text += "Version " + v + "\r\n";
+                        whatsNewTB.Text += "Published on: " + GitHubHelper.getParamFromSummary(uSummary, "Published on", "--") + "\r\n";
+                        whatsNewTB.Text += "\r\nRelease Notes:\r\n" + GitHubHelper.getParamFromSummary(uSummary, "What's New", "--") + "\r\n";
+                        whatsNewTB.Text += "\r\n------------------------------------\r\n\r\n";
                     }));
                 }
                 InputArgs.DialogData.Add("installation size", size.ToString());
@@ -69,23 +69,23 @@ namespace UpdateServer
 
         private void InitializeComponent()
         {
-            this.whatsNewB = new TextBox();
+            this.whatsNewTB = new TextBox();
             this.label5 = new Label();
             this.SuspendLayout();
             // 
-            // whatsNewB
+            // whatsNewTB
             // 
-            this.whatsNewB.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            this.whatsNewB.BorderStyle = BorderStyle.None;
-            this.whatsNewB.Font = new Font("Microsoft Sans Serif", 9.75F);
-            this.whatsNewB.Location = new Point(137, 3);
-            this.whatsNewB.Multiline = true;
-            this.whatsNewB.Name = "whatsNewB";
-            this.whatsNewB.ReadOnly = true;
-            this.whatsNewB.ScrollBars = ScrollBars.Both;
-            this.whatsNewB.Size = new Size(362, 172);
-            this.whatsNewB.TabIndex = 22;
-            this.whatsNewB.Text = "--";
+            this.whatsNewTB.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            this.whatsNewTB.BorderStyle = BorderStyle.None;
+            this.whatsNewTB.Font = new Font("Microsoft Sans Serif", 9.75F);
+            this.whatsNewTB.Location = new Point(137, 3);
+            this.whatsNewTB.Multiline = true;
+            this.whatsNewTB.Name = "whatsNewTB";
+            this.whatsNewTB.ReadOnly = true;
+            this.whatsNewTB.ScrollBars = ScrollBars.Both;
+            this.whatsNewTB.Size = new Size(362, 172);
+            this.whatsNewTB.TabIndex = 22;
+            this.whatsNewTB.Text = "--";
             // 
             // label5
             // 
@@ -101,7 +101,7 @@ namespace UpdateServer
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.Controls.Add(this.whatsNewB);
+            this.Controls.Add(this.whatsNewTB);
             this.Controls.Add(this.label5);
             this.Name = "About_to_install";
             this.Size = new Size(502, 178);

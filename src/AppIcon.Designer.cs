@@ -7,7 +7,7 @@ namespace UpdateServer
         /// </summary>
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.TextBox whatsNewB;
+        private System.Windows.Forms.TextBox whatsNewTB;
         private System.Windows.Forms.Label versionL;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label lastUpdatedL;
@@ -15,7 +15,7 @@ namespace UpdateServer
         private System.Windows.Forms.Panel packImageP;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.Label publisherL;
-        private System.Windows.Forms.Label titleCB;
+        private System.Windows.Forms.Label titleL;
         private System.Windows.Forms.Button installB;
         private System.Windows.Forms.ProgressBar statusPB;
         private System.Windows.Forms.Button modifyB;
@@ -41,7 +41,7 @@ namespace UpdateServer
         private void InitializeComponent()
         {
             this.label1 = new System.Windows.Forms.Label();
-            this.whatsNewB = new System.Windows.Forms.TextBox();
+            this.whatsNewTB = new System.Windows.Forms.TextBox();
             this.versionL = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             this.lastUpdatedL = new System.Windows.Forms.Label();
@@ -49,7 +49,7 @@ namespace UpdateServer
             this.packImageP = new System.Windows.Forms.Panel();
             this.label4 = new System.Windows.Forms.Label();
             this.publisherL = new System.Windows.Forms.Label();
-            this.titleCB = new System.Windows.Forms.Label();
+            this.titleL = new System.Windows.Forms.Label();
             this.installB = new System.Windows.Forms.Button();
             this.statusPB = new System.Windows.Forms.ProgressBar();
             this.modifyB = new System.Windows.Forms.Button();
@@ -68,21 +68,21 @@ namespace UpdateServer
             this.label1.TabIndex = 1;
             this.label1.Text = "Version: ";
             // 
-            // whatsNewB
+            // whatsNewTB
             // 
-            this.whatsNewB.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.whatsNewTB.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.whatsNewB.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.whatsNewB.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
-            this.whatsNewB.Location = new System.Drawing.Point(165, 138);
-            this.whatsNewB.Multiline = true;
-            this.whatsNewB.Name = "whatsNewB";
-            this.whatsNewB.ReadOnly = true;
-            this.whatsNewB.ScrollBars = System.Windows.Forms.ScrollBars.Both;
-            this.whatsNewB.Size = new System.Drawing.Size(542, 95);
-            this.whatsNewB.TabIndex = 2;
-            this.whatsNewB.Text = "--";
+            this.whatsNewTB.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.whatsNewTB.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F);
+            this.whatsNewTB.Location = new System.Drawing.Point(165, 138);
+            this.whatsNewTB.Multiline = true;
+            this.whatsNewTB.Name = "whatsNewTB";
+            this.whatsNewTB.ReadOnly = true;
+            this.whatsNewTB.ScrollBars = System.Windows.Forms.ScrollBars.Both;
+            this.whatsNewTB.Size = new System.Drawing.Size(542, 95);
+            this.whatsNewTB.TabIndex = 2;
+            this.whatsNewTB.Text = "--";
             // 
             // versionL
             // 
@@ -152,15 +152,15 @@ namespace UpdateServer
             this.publisherL.TabIndex = 1;
             this.publisherL.Text = "--";
             // 
-            // titleCB
+            // titleL
             // 
-            this.titleCB.AutoSize = true;
-            this.titleCB.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F);
-            this.titleCB.Location = new System.Drawing.Point(10, 7);
-            this.titleCB.Name = "titleCB";
-            this.titleCB.Size = new System.Drawing.Size(26, 25);
-            this.titleCB.TabIndex = 4;
-            this.titleCB.Text = "--";
+            this.titleL.AutoSize = true;
+            this.titleL.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F);
+            this.titleL.Location = new System.Drawing.Point(10, 7);
+            this.titleL.Name = "titleL";
+            this.titleL.Size = new System.Drawing.Size(26, 25);
+            this.titleL.TabIndex = 4;
+            this.titleL.Text = "--";
             // 
             // installB
             // 
@@ -241,9 +241,9 @@ namespace UpdateServer
             this.Controls.Add(this.uninstallB);
             this.Controls.Add(this.modifyB);
             this.Controls.Add(this.installB);
-            this.Controls.Add(this.titleCB);
+            this.Controls.Add(this.titleL);
             this.Controls.Add(this.packImageP);
-            this.Controls.Add(this.whatsNewB);
+            this.Controls.Add(this.whatsNewTB);
             this.Controls.Add(this.lastUpdatedL);
             this.Controls.Add(this.label3);
             this.Controls.Add(this.publisherL);

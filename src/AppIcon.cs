@@ -224,18 +224,18 @@ namespace UpdateServer
                             uninstallB.Visible = false;
                             Icon = img;
                             packImageP.BackgroundImage = img;
-                            titleCB.Text = GitHubHelper.getParamFromSummary(summary, "Application Title", "--");
+                            titleL.Text = GitHubHelper.getParamFromSummary(summary, "Application Title", "--");
                             publisherL.Text = GitHubHelper.getParamFromSummary(summary, "Company", "--");
                             versionL.Text = GitHubHelper.getParamFromSummary(summary, "Current Version", "--");
                             lastUpdatedL.Text = GitHubHelper.getParamFromSummary(summary, "Last Updated", "--");
                             aboutL.Text = GitHubHelper.getParamFromSummary(summary, "About", "--");
-                            whatsNewB.Text = GitHubHelper.getParamFromSummary(summary, "What's New", "--");
+                            whatsNewTB.Text = GitHubHelper.getParamFromSummary(summary, "What's New", "--");
                             AppID = GitHubHelper.getParamFromSummary(summary, "App ID", "--");
 
-                            Title = titleCB.Text;
+                            Title = titleL.Text;
                             Company = publisherL.Text;
                             About = aboutL.Text;
-                            whatsNew = whatsNewB.Text;
+                            whatsNew = whatsNewTB.Text;
                             latestVersion = Int32.TryParse(versionL.Text, out int published) ? published : -1;
                             UpdatedOn = lastUpdatedL.Text;
 

@@ -69,7 +69,7 @@ namespace UpdateServer
             completeArgsList.DialogData["latest version"] = app.latestVersion.ToString();
 
             packImageP.BackgroundImage = app.Icon;
-            titleCB.Text = app.Title;
+            titleL.Text = app.Title;
             versionL.Text = app.latestVersion.ToString();
             publisherL.Text = app.Company;
             lastUpdatedL.Text = app.UpdatedOn;

@@ -6,7 +6,7 @@ namespace UpdateServer
 
         private System.Windows.Forms.Button exitB;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label titleCB;
+        private System.Windows.Forms.Label titleL;
         private System.Windows.Forms.Panel packImageP;
         private System.Windows.Forms.Label lastUpdatedL;
         private System.Windows.Forms.Label label3;
@@ -33,7 +33,7 @@ namespace UpdateServer
         {
             exitB = new System.Windows.Forms.Button();
             label1 = new System.Windows.Forms.Label();
-            titleCB = new System.Windows.Forms.Label();
+            titleL = new System.Windows.Forms.Label();
             packImageP = new System.Windows.Forms.Panel();
             lastUpdatedL = new System.Windows.Forms.Label();
             label3 = new System.Windows.Forms.Label();
@@ -69,15 +69,15 @@ namespace UpdateServer
             label1.TabIndex = 10;
             label1.Text = "install";
             // 
-            // titleCB
+            // titleL
             // 
-            titleCB.AutoSize = true;
-            titleCB.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F);
-            titleCB.Location = new System.Drawing.Point(171, 15);
-            titleCB.Name = "titleCB";
-            titleCB.Size = new System.Drawing.Size(26, 25);
-            titleCB.TabIndex = 22;
-            titleCB.Text = "--";
+            titleL.AutoSize = true;
+            titleL.Font = new System.Drawing.Font("Microsoft Sans Serif", 15.75F);
+            titleL.Location = new System.Drawing.Point(171, 15);
+            titleL.Name = "titleL";
+            titleL.Size = new System.Drawing.Size(26, 25);
+            titleL.TabIndex = 22;
+            titleL.Text = "--";
             // 
             // packImageP
             // 
@@ -206,7 +206,7 @@ namespace UpdateServer
             ClientSize = new System.Drawing.Size(742, 459);
             Controls.Add(aboutL);
             Controls.Add(wizardContainerP);
-            Controls.Add(titleCB);
+            Controls.Add(titleL);
             Controls.Add(packImageP);
             Controls.Add(previousB);
             Controls.Add(nextB);
